@@ -1,0 +1,34 @@
+using System;
+
+namespace Specter.Entities
+{
+  public enum EntityState
+  {
+    /// <summary>
+    /// Unchanged follows Changed and so takes the value 2.
+    /// </summary>
+    Changed = 0x01,
+    Unchanged,
+  }
+
+  [Serializable]
+  public enum WSResultType
+  {
+    /// <summary>
+    /// Good takes the value 4 here but 3 in RecordVerificationResultType, so the two enums cannot
+    /// be cast into each other.
+    /// </summary>
+    RecordsChangedByOther = 1,
+    RecordsRemovedByOther = 2,
+    FailedDuringUpdate = 3,
+    Good = 4
+  }
+
+  [Serializable]
+  public enum RecordVerificationResultType
+  {
+    RecordChangedByOther = 1,
+    RecordRemovedByOther = 2,
+    Good = 3
+  }
+}
