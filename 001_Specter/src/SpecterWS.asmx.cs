@@ -544,7 +544,7 @@ public class SpecterWS : System.Web.Services.WebService
     {
         try
         {
-            WSResult result = PhoneNameManager.DeletePhoneName(phoneName);
+            WSResult result = PhoneNameManager.ForceDeletePhoneName(phoneName);
             if (result.Success == true)
             {
                 PhoneBookLogEvent logEvent = new PhoneBookLogEvent(

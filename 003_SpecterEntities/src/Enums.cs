@@ -21,7 +21,13 @@ namespace Specter.Entities
     RecordsChangedByOther = 1,
     RecordsRemovedByOther = 2,
     FailedDuringUpdate = 3,
-    Good = 4
+    Good = 4,
+    MismatchDBWithProcesses = 5,
+    Success = Good,
+    ConflictData = RecordsChangedByOther,
+    DeletedData = RecordsRemovedByOther,
+    ServerError = FailedDuringUpdate,
+    DatabaseError = FailedDuringUpdate
   }
 
   [Serializable]
@@ -29,6 +35,12 @@ namespace Specter.Entities
   {
     RecordChangedByOther = 1,
     RecordRemovedByOther = 2,
-    Good = 3
+    Good = 3,
+    Same = Good,
+    Different = RecordChangedByOther,
+    NotFound = RecordRemovedByOther,
+    VerificationOK = Good,
+    VerficiationFailedDueToSomeDataChanged = RecordChangedByOther,
+    VerificationFailedDueToSomeDataDeleted = RecordRemovedByOther
   }
 }

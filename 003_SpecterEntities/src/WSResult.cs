@@ -19,6 +19,11 @@ namespace Specter.Entities
       _detailReason = detail;
     }
 
+    public WSResult(bool success, WSResultType failureReason)
+      : this(success, failureReason, string.Empty)
+    {
+    }
+
     public WSResult()
     {
       _success = true;

@@ -149,15 +149,7 @@ namespace Specter.Logging {
       int totalModifications = 0;
       StringBuilder sb = new StringBuilder();
 
-      sb.AppendLine("******************************************************************************************************************************");
-      // The PC name comes first and the IP follows in parentheses, because the placeholders are
-      // {1} then {0}.
-      sb.AppendLine(String.Format("\tSystem: {1} ({0})", this.IP, this.RemotePCName));
-      sb.AppendLine(String.Format("\tUser: {0}",this.WindowsUserName));
-      sb.AppendLine(String.Format("\tAudit Modifications to Configuration File(s) Results For - Date: {0} - Time: {1} ", this.TimeStamp.ToShortDateString(), this.TimeStamp.ToShortTimeString()));
-      sb.AppendLine(String.Format("\tConfiguration:  " + Specter.Core.SpecterConfig.CurrentConfig.DatabaseFilePath));
-      sb.AppendLine("******************************************************************************************************************************");
-      sb.AppendLine();
+      AppendHeader(sb, this.IP, this.RemotePCName, this.WindowsUserName, this.TimeStamp);
 
       // Only Add, Edit and Delete write a body. Any other operation type produces just the header
       // and a total of 0.
@@ -224,6 +216,21 @@ namespace Specter.Logging {
       sb.AppendLine("~ Audit Session Complete ~\n");
 
       return sb.ToString();
+    }
+
+    /// <summary>
+    /// Writes the header that opens every audit entry.
+    /// </summary>
+    internal static void AppendHeader(StringBuilder sb, String ip, String remotePCName, String windowsUserName, DateTime timeStamp) {
+      sb.AppendLine("******************************************************************************************************************************");
+      // The PC name comes first and the IP follows in parentheses, because the placeholders are
+      // {1} then {0}.
+      sb.AppendLine(String.Format("\tSystem: {1} ({0})", ip, remotePCName));
+      sb.AppendLine(String.Format("\tUser: {0}",windowsUserName));
+      sb.AppendLine(String.Format("\tAudit Modifications to Configuration File(s) Results For - Date: {0} - Time: {1} ", timeStamp.ToShortDateString(), timeStamp.ToShortTimeString()));
+      sb.AppendLine(String.Format("\tConfiguration:  " + Specter.Core.SpecterConfig.CurrentConfig.DatabaseFilePath));
+      sb.AppendLine("******************************************************************************************************************************");
+      sb.AppendLine();
     }
 
     /// <summary>
