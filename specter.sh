@@ -42,6 +42,7 @@ http {
     scgi_temp_path $RUN/tmp/scgi;
     server {
         listen 127.0.0.1:$port;
+        server_name 127.0.0.1;
         root $RUN/site;
         location / {
             fastcgi_pass 127.0.0.1:$fcgi;
