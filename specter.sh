@@ -57,14 +57,21 @@ CONF
         /applications=/:"$RUN/site/" /socket=tcp:127.0.0.1:$fcgi > "$RUN/logs/fastcgi.log" 2>&1 &
     echo $! > "$RUN/fastcgi.pid"
     nginx -c "$RUN/nginx.conf" -p "$RUN"
+    # The first request writes the connection string and restarts the application: wait for the
+    # answer after that restart too.
+    if answers $port && sleep 3 && answers $port; then
+        echo "serving http://127.0.0.1:$port/SpecterWS.asmx from $RUN"
+    else
+        echo "the service did not answer; see $RUN/logs" >&2
+        return 1
+    fi
+}
+
+answers() {
     for _ in $(seq 60); do
-        if curl -sf -o /dev/null "http://127.0.0.1:$port/SpecterWS.asmx"; then
-            echo "serving http://127.0.0.1:$port/SpecterWS.asmx from $RUN"
-            return 0
-        fi
+        curl -sf -o /dev/null "http://127.0.0.1:$1/SpecterWS.asmx" && return 0
         sleep 1
     done
-    echo "the service did not answer; see $RUN/logs" >&2
     return 1
 }
 
