@@ -8,7 +8,6 @@
 set -euo pipefail
 ROOT=$(cd "$(dirname "$0")" && pwd)
 RUN=${SPECTER_RUN:-$ROOT/run}
-export MONO_IOMAP=all
 
 build() {
     dotnet build "$ROOT/002_ASP/App_global.asax.csproj" -c Release -nologo -v q
@@ -82,7 +81,8 @@ stop() {
 }
 
 tests() {
-    local port=8391 packages=${NUGET_PACKAGES:-$HOME/.nuget/packages}
+    local port=8391 packages
+    packages=$(dotnet nuget locals global-packages -l | sed "s/^global-packages: //")
     RUN=$ROOT/run-test
     rm -rf "$RUN"
     dotnet build "$ROOT/Specter.Tests/Specter.Tests.csproj" -c Release -nologo -v q
