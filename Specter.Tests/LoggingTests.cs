@@ -42,10 +42,32 @@ namespace Specter.Tests
                 Client());
 
             string log = AuditLog();
+            StringAssert.Contains("\tSystem: testpc (127.0.0.1)\n\tUser: tester\n", log);
+            StringAssert.Contains("\tConfiguration:  " + Database + "\n", log);
             StringAssert.Contains("Group ' Audit ' Name List entry ' Gus ' has been added.\n"
                 + "Group ' Audit ' Name List entry ' Hal ' has been added.\n"
                 + "Group ' Audit ' Name List entry ' Ida ' has been removed.\n\n"
                 + "\tTotal modifications to this Configuration file for this session:  3", log);
+        }
+
+        [Test]
+        public void EventsWaitInMemoryWhileLogChangesIsOffAndAreWrittenOnceItIsOn()
+        {
+            string logChanges = SetIni("LogChanges", "0");
+            try
+            {
+                PhoneBookTests.AddName("Quiet", "Q-1");
+                StringAssert.DoesNotContain("' Quiet '", AuditLog());
+            }
+            finally
+            {
+                SetIni("LogChanges", logChanges);
+            }
+
+            PhoneBookTests.AddName("Loud", "L-1");
+            string log = AuditLog();
+            StringAssert.Contains("Phone Book Entry ' Quiet ' has been added.", log);
+            StringAssert.Contains("Phone Book Entry ' Loud ' has been added.", log);
         }
 
         [Test]
