@@ -174,8 +174,7 @@ namespace SpecterDBTableAdapters
 
         public int? GetUserIDCount(string szUserID)
         {
-            object count = Scalar("SELECT COUNT(*) FROM PhoneName WHERE szUserID = ?", szUserID);
-            return count == null || count is DBNull ? (int?)null : Convert.ToInt32(count);
+            return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM PhoneName WHERE szUserID = ?", szUserID));
         }
 
         public int AddNewPhoneName(string szUserName, string szSoundFile, string szUserID, string szPassword)
