@@ -126,9 +126,9 @@ namespace Specter.Tests
                 Process.Start("kill", service.Id.ToString()).WaitForExit();
                 output = service.StandardOutput.ReadToEnd();
             }
-            StringAssert.Contains("signal: Global\\WIN911_Restart", output);
-            StringAssert.Contains("signal: Global\\WIN911_Standby", output);
-            StringAssert.Contains("signal: Global\\WIN911_Activate", output);
+            StringAssert.Contains("signal: Restart", output);
+            StringAssert.Contains("signal: Standby", output);
+            StringAssert.Contains("signal: Activate", output);
 
             foreach (string method in methods)
                 Assert.AreEqual("2", Call(method).Value, method);

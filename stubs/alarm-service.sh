@@ -1,11 +1,11 @@
 #!/usr/bin/env bash
 # Stand-in for the alarm service, which owns the named events that LaunchRestart, SignalStandby and
-# SignalActivate set. It creates the three events as FIFOs in $SPECTER_EVENTS (/tmp when unset),
-# the form stubs/kernel32stub.c opens, prints each signal that arrives, and removes the events when
-# it stops (Ctrl-C or SIGTERM).
+# SignalActivate set. It creates the three events as FIFOs Restart, Standby and Activate in
+# $SPECTER_EVENTS (/tmp when unset), the form stubs/kernel32stub.c opens, prints each signal that
+# arrives, and removes the events when it stops (Ctrl-C or SIGTERM).
 folder=${SPECTER_EVENTS:-/tmp}
 mkdir -p "$folder"
-names=('Global\WIN911_Restart' 'Global\WIN911_Standby' 'Global\WIN911_Activate')
+names=(Restart Standby Activate)
 cleanup() {
     for name in "${names[@]}"; do rm -f "$folder/$name"; done
     kill $(jobs -p) 2>/dev/null
