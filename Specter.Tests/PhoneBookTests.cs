@@ -80,13 +80,15 @@ namespace Specter.Tests
             XElement result = Call("UpdatePhoneNameAndPhoneNumbers",
                 Edit(Name("Edited"), "phoneName", "IsDirty", "true", "SzSoundFile", "b.wav"),
                 El("phoneNumbers", Edit(numbers[0], "PhoneNumber", "IsDirty", "true", "SzNumber", "555-9")),
-                El("removedPhoneNumbers", Edit(numbers[1], "PhoneNumber", "MarkForDelete", "true")),
+                El("removedPhoneNumbers", Edit(numbers[1], "PhoneNumber", "MarkForDelete", "true"),
+                    Edit(numbers[1], "PhoneNumber", "AutoID", "-1", "SzNumber", "555-8", "MarkForDelete", "true")),
                 Client());
 
             Assert.AreEqual("true", Value(result, "Success"));
             Assert.AreEqual("b.wav", Sql("SELECT szSoundFile FROM PhoneName WHERE szUserName = 'Edited'"));
             Assert.AreEqual("555-9", Row("szNumber", (int)numbers[0].Element(Ns + "AutoID")));
             Assert.IsNull(Row("szNumber", (int)numbers[1].Element(Ns + "AutoID")));
+            Assert.AreEqual(1L, Sql("SELECT COUNT(*) FROM PhoneNumber WHERE szUserName = 'Edited'"));
         }
 
         [Test]
@@ -141,6 +143,12 @@ namespace Specter.Tests
             XElement refused = Call("ForceUpdatePhoneNameAndPhoneNumbers", Edit(name, "phoneName", "SzUserID", "FA-3"),
                 El("phoneNumbers"), El("removedPhoneNumbers"), Client());
             Assert.AreEqual("RecordsChangedByOther", Value(refused, "FailureReason"));
+            Assert.AreEqual("FA-2", Sql("SELECT szUserID FROM PhoneName WHERE szUserName = 'ForcedName'"));
+
+            Sql("UPDATE PhoneNumber SET szNumber = '555-7' WHERE szUserName = 'ForcedName'");
+            XElement numberChanged = Call("ForceUpdatePhoneNameAndPhoneNumbers", Edit(Name("ForcedName"), "phoneName", "SzUserID", "FA-3"),
+                El("phoneNumbers", Edit(number, "PhoneNumber")), El("removedPhoneNumbers"), Client());
+            Assert.AreEqual("RecordsChangedByOther", Value(numberChanged, "FailureReason"));
             Assert.AreEqual("FA-2", Sql("SELECT szUserID FROM PhoneName WHERE szUserName = 'ForcedName'"));
         }
 

@@ -291,7 +291,8 @@ namespace Specter.Core
             else
             {
                 return new WSResult(false,
-                    (phoneNameVerificationResult == RecordVerificationResultType.Different)
+                    (phoneNameVerificationResult == RecordVerificationResultType.Different
+                        || verificationResult == RecordVerificationResultType.Different)
                         ? WSResultType.ConflictData : WSResultType.DeletedData, "Update cannot be performed");
             }
         }

@@ -133,7 +133,7 @@ namespace Specter.DAL
         public static bool UpdateSchedule(PhoneNumber phoneNumber)
         {
             return TAPhoneNumber.UpdateSchedule(
-                phoneNumber.SzUserName,
+                phoneNumber.SzSchedule,
                 phoneNumber.AutoID) == 1;
         }
 
@@ -210,12 +210,12 @@ namespace Specter.DAL
                 if (UpdatePhoneNumber(number) == false)
                     szMsg += "Failed to update phone numberber ID: " + number.AutoID;
             }
-            else if(number.AutoID == -1)
+            else if(number.AutoID == -1 && number.MarkForDelete == false)
             {
                 if (AddNewPhoneNumber(number) == false)
                     szMsg += "Failed to insert new phone numberber ID: " + number.AutoID;
             }
-            // else do nothing (not dirty)
+            // else do nothing (not dirty, or new and marked for delete)
 
             return szMsg;
         }
