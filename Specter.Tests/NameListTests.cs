@@ -54,6 +54,10 @@ namespace Specter.Tests
             Sql("DELETE FROM NameList WHERE autoID = ?", (int)entries[0].Element(Ns + "AutoID"));
             XElement deleted = Call("DeleteNameList", El("nameList", entries[0].Elements()));
             Assert.AreEqual("RecordsRemovedByOther", Value(deleted, "FailureReason"));
+
+            // What GetNameListByID gives for an ID with no row.
+            Assert.IsEmpty(Call("GetNameListByID", El("nameListID", 999)).Elements());
+            Assert.AreEqual("RecordsRemovedByOther", Value(Call("DeleteNameList"), "FailureReason"));
         }
     }
 }

@@ -115,6 +115,8 @@ namespace Specter.DAL
         /// <returns>RecordVerificationResultType indicating the verification result</returns>
         public static RecordVerificationResultType VerifyRecord(NameList nameList)
         {
+            if (nameList == null)
+                return RecordVerificationResultType.NotFound;
             //Now verify the record in the database
             TANameListDataTable dataTable =
                 TANameList.VerifyIfRecordExists(nameList.AutoID);
