@@ -51,7 +51,7 @@ namespace Specter.Tests
         }
 
         [Test]
-        public void EventsWaitInMemoryWhileLogChangesIsOffAndAreWrittenOnceItIsOn()
+        public void EventsWhileLogChangesIsOffAreNeverWritten()
         {
             string logChanges = SetIni("LogChanges", "0");
             try
@@ -66,7 +66,7 @@ namespace Specter.Tests
 
             PhoneBookTests.AddName("Loud", "L-1");
             string log = AuditLog();
-            StringAssert.Contains("Phone Book Entry ' Quiet ' has been added.", log);
+            StringAssert.DoesNotContain("' Quiet '", log);
             StringAssert.Contains("Phone Book Entry ' Loud ' has been added.", log);
         }
 

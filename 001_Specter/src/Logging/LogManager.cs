@@ -18,8 +18,8 @@ namespace Specter.Logging
             lock (SynLockObj)
             {
                 logs.Add(logEvent);
-                // The buffer is cleared only after a successful write, so events are kept on
-                // failure or when change logging is off and the list keeps growing.
+                // The buffer is cleared after a successful write, and when change logging is off;
+                // on a failed write the events are kept.
                 if (logs.Count > Specter.Core.SpecterConfig.CurrentConfig.LogCountInMemory
                   && PersistLogEventToLogFile(logs))
                 {
@@ -32,9 +32,9 @@ namespace Specter.Logging
         #region Helper Methods
         private static bool PersistLogEventToLogFile(List<ILogEvent> logs)
         {
-            // Returning false here also keeps the buffer from being cleared.
+            // Nothing is to be written while change logging is off, so the events are dropped.
             if (!Core.SpecterConfig.CurrentConfig.LogChanges)
-                return false;
+                return true;
 
             //Log Changes by activities date/time, user, addtion/modification removal of entities
             bool b = false;
