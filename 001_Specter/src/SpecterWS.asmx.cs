@@ -197,15 +197,17 @@ public class SpecterWS : System.Web.Services.WebService
             processInfo.Arguments = "-x 7.09.00.00";
             processInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
             processInfo.UseShellExecute = false;
-            Process proc = System.Diagnostics.Process.Start(processInfo);
-            proc.WaitForExit(10000); // 10 secs
+            using (Process proc = System.Diagnostics.Process.Start(processInfo))
+            {
+                proc.WaitForExit(10000); // 10 secs
             
-            // Still running after the timeout
-            if (proc.HasExited == false)
-                return 99; // bad but known failure value
+                // Still running after the timeout
+                if (proc.HasExited == false)
+                    return 99; // bad but known failure value
 
-            // Otherwise, return the exit code
-            return proc.ExitCode;
+                // Otherwise, return the exit code
+                return proc.ExitCode;
+            }
         }
         catch (ObjectDisposedException)
         {

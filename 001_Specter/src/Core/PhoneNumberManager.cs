@@ -42,7 +42,7 @@ namespace Specter.Core
 
                 // Return the final result
                 if (szMsg.Length == 0)
-                    return new WSResult(true, WSResultType.MismatchDBWithProcesses, String.Empty);
+                    return new WSResult(true, WSResultType.Success, String.Empty);
                 return new WSResult(false, WSResultType.DatabaseError, "Phone name record added successfully, but error occur while adding phone number: " + szMsg);
             }
             

@@ -23,6 +23,8 @@ public static class Signal
     [DllImport("kernel32.dll")]
     private static extern bool CloseHandle(IntPtr hHandle);
     #endregion
+    // One handle for each thread, so that concurrent requests never set or close each other's.
+    [ThreadStatic]
     private static IntPtr hWIN911_Restart = IntPtr.Zero;
 
     /// <summary>
@@ -65,8 +67,6 @@ public static class Signal
     public static int SignalStandby()
     {
         int ret = -1;
-        // This reuses the shared static handle field, so concurrent signals from different
-        // requests can overwrite each other's handle.
         hWIN911_Restart = OpenEvent(EVENT_MODIFY_STATE, false, @"Global\WIN911_Standby");
         ret = Marshal.GetLastWin32Error();       // ERROR_FILE_NOT_FOUND == 2;
         if (hWIN911_Restart != IntPtr.Zero)
