@@ -15,7 +15,7 @@ namespace ASP
     {
         private void Application_Start(System.Object sender, System.EventArgs e)
         {
-            FileInfo oFileInfo = new FileInfo(Server.MapPath(Path.Combine(HttpContext.Current.Request.ApplicationPath, "Log4Net.config")));
+            FileInfo oFileInfo = new FileInfo(Server.MapPath(Path.Combine(HttpRuntime.AppDomainAppVirtualPath, "Log4Net.config")));
             // The watch reloads logging settings whenever Log4Net.config changes, with no restart
             // needed.
             XmlConfigurator.ConfigureAndWatch(oFileInfo);
