@@ -186,7 +186,7 @@ namespace Specter.Core
                 {
                     // An empty string from the persist call means success. The message is replaced
                     // on each pass, not appended.
-                    errorMessage = PhoneNumberDAL.PersistPhonenumberberRecord(number);
+                    errorMessage = PhoneNumberDAL.PersistPhoneNumberRecord(number);
                     if (errorMessage.Length > 0)
                         break;
 
@@ -226,7 +226,7 @@ namespace Specter.Core
                 //Now proceed to update Phone Numbers
                 foreach (PhoneNumber number in phoneNumbers)
                 {
-                    errorMessage = PhoneNumberDAL.PersistPhonenumberberRecord(number);
+                    errorMessage = PhoneNumberDAL.PersistPhoneNumberRecord(number);
                     if (errorMessage.Length > 0)
                         break;
 
@@ -272,7 +272,7 @@ namespace Specter.Core
                     string errorMessage = string.Empty;
                     foreach (PhoneNumber number in phoneNumbers)
                     {
-                        errorMessage = PhoneNumberDAL.PersistPhonenumberberRecord(number);
+                        errorMessage = PhoneNumberDAL.PersistPhoneNumberRecord(number);
                         if (errorMessage.Length > 0)
                             break;
 
@@ -315,7 +315,7 @@ namespace Specter.Core
                 string errorMessage = string.Empty;
                 foreach (PhoneNumber number in phoneNumbers)
                 {
-                    errorMessage = PhoneNumberDAL.PersistPhonenumberberRecord(number);
+                    errorMessage = PhoneNumberDAL.PersistPhoneNumberRecord(number);
                     if (errorMessage.Length > 0)
                         break;
 

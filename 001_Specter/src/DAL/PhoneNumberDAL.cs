@@ -75,10 +75,10 @@ namespace Specter.DAL
                         row.szUserName,
                         row.szNumber,
                         row.szService,
-                        (short)row.sConnection,
+                        row.sConnection,
                         row.szSchedule,
                         GetMorphedSchedule(row.szSchedule),
-                        (short)row.sNumberOfRetries,
+                        row.sNumberOfRetries,
                         row.lDelayBeforeRetries,
                         row.bRetriesSecs,
                         row.lDelayBeforeNextNumber,
@@ -109,9 +109,9 @@ namespace Specter.DAL
                 phoneNumber.SzUserName,
                 phoneNumber.SzNumber,
                 phoneNumber.SzService,
-                (int?)phoneNumber.SConnection,
+                phoneNumber.SConnection,
                 phoneNumber.SzSchedule,
-                (int?)phoneNumber.SNumberOfRetries,
+                phoneNumber.SNumberOfRetries,
                 phoneNumber.LDelayBeforeRetries,
                 phoneNumber.BRetriesSecs,
                 phoneNumber.LDelayBeforeNextNumber,
@@ -152,9 +152,9 @@ namespace Specter.DAL
                 phoneNumber.SzUserName,
                 phoneNumber.SzNumber,
                 phoneNumber.SzService,
-                (int?)phoneNumber.SConnection,
+                phoneNumber.SConnection,
                 phoneNumber.SzSchedule,
-                (int?)phoneNumber.SNumberOfRetries,
+                phoneNumber.SNumberOfRetries,
                 phoneNumber.LDelayBeforeRetries,
                 phoneNumber.BRetriesSecs,
                 phoneNumber.LDelayBeforeNextNumber,
@@ -194,7 +194,7 @@ namespace Specter.DAL
         /// <returns>
         /// Error message if any errors occured; String.empty otherwise
         /// </returns>
-        public static String PersistPhonenumberberRecord(PhoneNumber number)
+        public static String PersistPhoneNumberRecord(PhoneNumber number)
         {
             // Final error message to return
             string szMsg = String.Empty;
@@ -259,11 +259,11 @@ namespace Specter.DAL
 
         private static RecordVerificationResultType VerifyRecord(PhoneNumber phoneNumber)
         {
-            SpecterDB.TAPhoneNumberDataTable getOriginalPhoneNumberTable =
+            SpecterDB.TAPhoneNumberDataTable originalPhoneNumberTable =
                 TAPhoneNumber.VerifyIfRecordExists(phoneNumber.AutoID);
 
             // Record doesn't exist any more
-            if (getOriginalPhoneNumberTable == null || getOriginalPhoneNumberTable.Rows.Count != 1)
+            if (originalPhoneNumberTable == null || originalPhoneNumberTable.Rows.Count != 1)
             {
                 return RecordVerificationResultType.VerificationFailedDueToSomeDataDeleted;
             }
@@ -271,7 +271,7 @@ namespace Specter.DAL
             else
             {
                 SpecterDB.TAPhoneNumberRow originalPhoneNumberRow =
-                    (SpecterDB.TAPhoneNumberRow)getOriginalPhoneNumberTable.Rows[0];
+                    (SpecterDB.TAPhoneNumberRow)originalPhoneNumberTable.Rows[0];
 
                 if (CheckIfRecordIsSame(phoneNumber, originalPhoneNumberRow))
                     return RecordVerificationResultType.VerificationOK;
