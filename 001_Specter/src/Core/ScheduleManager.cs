@@ -32,12 +32,12 @@ namespace Specter.Core
                 // renamed to stand for the whole span.
                 if (schedule.ScheduleID.Contains("(week 1 of"))
                 {
-                    string[] test = schedule.ScheduleID.Split('(');
+                    string[] tokens = schedule.ScheduleID.Split('(');
                     // For "Night (week 1 of 3)" the split on space and ')' ends with "3" and an
-                    // empty string, so the second-to-last token is the week count, giving "Night
+                    // empty string, so the second-to-last part is the week count, giving "Night
                     // (spans 3 weeks)".
-                    string[] test1 = schedule.ScheduleID.Split(' ', ')');
-                    string modifiedSchedID = test[0].Trim() + " (spans " + test1[test1.Length - 2] + " weeks)";
+                    string[] parts = schedule.ScheduleID.Split(' ', ')');
+                    string modifiedSchedID = tokens[0].Trim() + " (spans " + parts[parts.Length - 2] + " weeks)";
                     // The original id is kept so callers can still map back to the stored row.
                     alteredSchedule.Add(new Schedule(schedule.ScheduleID, modifiedSchedID));
                 }
