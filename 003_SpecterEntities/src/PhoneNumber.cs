@@ -437,7 +437,7 @@ namespace Specter.Entities
 
     #region Constructors
     public PhoneNumber(	int autoID,
-                       string szUerName,
+                       string szUserName,
                        string szNumber,
                        string szService,
                        short sConnection,
@@ -454,7 +454,7 @@ namespace Specter.Entities
       MarkForDelete = false;
       AutoID = autoID;
       //ORG SECTION
-      OrgSzUserName = SzUserName = szUerName;
+      OrgSzUserName = SzUserName = szUserName;
       OrgSzNumber = SzNumber = szNumber;
       OrgSzService = SzService = szService;
       OrgsConnection = SConnection = sConnection;
@@ -479,13 +479,9 @@ namespace Specter.Entities
       OrgSzUserName = SzUserName = string.Empty;
       OrgSzNumber = SzNumber = string.Empty;
       OrgSzService = SzService = string.Empty;
-      // Typed locals are needed because the chained assignments would otherwise put an int into a
-      // short property.
-      short sz = 0;
-      OrgsConnection = SConnection = sz;
+      OrgsConnection = SConnection = 0;
       OrgSzSchedule = SzSchedule = string.Empty;
-      short jz = 0;
-      OrgSNumberOfRetries = SNumberOfRetries = jz;
+      OrgSNumberOfRetries = SNumberOfRetries = 0;
       // All delays start at zero with the seconds flags off.
       OrgLDelayBeforeRetries = LDelayBeforeRetries = 0;
       OrgBRetriesSecs = BRetriesSecs = false;
