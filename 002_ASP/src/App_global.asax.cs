@@ -50,7 +50,7 @@ namespace ASP
             {
                 if (connection.Name == "911ConnectionString")
                 {
-                    connString = connection.ConnectionString.ToString();
+                    connString = connection.ConnectionString;
                 }
             }
 

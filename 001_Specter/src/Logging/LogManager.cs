@@ -37,7 +37,7 @@ namespace Specter.Logging
                 return true;
 
             //Log Changes by activities date/time, user, addtion/modification removal of entities
-            bool b = false;
+            bool persisted = false;
 
             try
             {
@@ -54,16 +54,16 @@ namespace Specter.Logging
                         writer.Write(log.ConvertToString());
                     }
                 }
-                b = true;
+                persisted = true;
             }
             catch (Exception ex)
             {
                 // Write failures are logged and swallowed so the caller only sees false.
                 Core.InternalSettings.LogError(ex);
-                b = false;
+                persisted = false;
             }
 
-            return b;
+            return persisted;
         }
 
         #endregion
