@@ -10,18 +10,18 @@ ROOT=$(cd "$(dirname "$0")" && pwd)
 RUN=${SPECTER_RUN:-$ROOT/run}
 
 build() {
-    dotnet build "$ROOT/002_ASP/App_global.asax.csproj" -c Release -nologo -v q
+    dotnet build "$ROOT/ASP/App_global.asax.csproj" -c Release -nologo -v q
 }
 
 layout() {
-    local site=$RUN/site out=$ROOT/002_ASP/bin/Release/net48
+    local site=$RUN/site out=$ROOT/ASP/bin/Release/net48
     mkdir -p "$RUN/logs" "$RUN/events" "$RUN/tmp"
     rm -rf "$site"
-    cp -r "$ROOT/002_ASP/site" "$site"
+    cp -r "$ROOT/ASP/site" "$site"
     cp "$out"/*.dll "$site/bin/"
     gcc -shared -fPIC -o "$site/bin/libkernel32stub.so" "$ROOT/stubs/kernel32stub.c"
-    [ -f "$RUN/Specter.ini" ] || sed -e "s|@RUN@|$RUN|g" -e "s|@ROOT@|$ROOT|g" "$ROOT/001_Specter/Specter.ini" > "$RUN/Specter.ini"
-    [ -f "$RUN/Specter.db" ] || sqlite3 "$RUN/Specter.db" < "$ROOT/001_Specter/SpecterDB.sql"
+    [ -f "$RUN/Specter.ini" ] || sed -e "s|@RUN@|$RUN|g" -e "s|@ROOT@|$ROOT|g" "$ROOT/Specter/Specter.ini" > "$RUN/Specter.ini"
+    [ -f "$RUN/Specter.db" ] || sqlite3 "$RUN/Specter.db" < "$ROOT/Specter/SpecterDB.sql"
 }
 
 start() {
